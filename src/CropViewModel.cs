@@ -675,14 +675,10 @@ namespace MovieMaker.CropModule
         private void PlayCommandExecute(object obj)
         {
             var lastCrop = GetLastCropInfo();
-            // A temporary filter is sent when the crop differs from the one the window opened
-            // with, or when none has been added yet. It goes out before Play, so playback starts
-            // with the crop in place.
-            if (!_SourceCropInfo.Equals(lastCrop) || _LastTempFilter == null)
-            {
-                //播放时添加一个裁剪filter 临时生效
-                ChangePreviewCrop(lastCrop);
-            }
+            // The current crop goes out as the temporary filter before Play, so playback starts
+            // with the crop in place; ChangePreviewCrop sends nothing when it did not change.
+            //播放时添加一个裁剪filter 临时生效
+            ChangePreviewCrop(lastCrop);
 
             PauseEnable = false;
             // The busy flag makes Space and Enter ignore key presses until the switch to playing
@@ -959,7 +955,7 @@ namespace MovieMaker.CropModule
                     ID = _SourceClipContent.ID + "_crop",
                     Title = "Crop",
                     Index = 0,
-                    TrackID = _SourceClipContent.TrackID,
+                    TrackID = "Track0",
                     Property = cropProperty,
                     FilterType = FilterType.crop.ToString(),
                     Tag = newCrop.RatioMode,
@@ -1296,6 +1292,7 @@ namespace MovieMaker.CropModule
         private void PlayManager_OnPlayStatusChanged(PlayStatus e)
         {
             _status = e;
+            _playStatus = e;
             switch (e)
             {
                 case PlayStatus.Playing:
