@@ -1083,6 +1083,7 @@ namespace MovieMaker.CropModule
             // The ElementHost holding the still image and adorners is raised above the player
             // panel. EnterPlaying reverses this.
             _ElementHost.BringToFront();
+            _PanelParent.ResumeLayout();
         }
         /// <summary>
         /// 进入播放界面
