@@ -27,10 +27,10 @@ namespace MovieMaker.CropModule
         private Thumb _topThumb;//创建上部拉伸Thumb
         private Thumb _rightThumb;//创建右侧拉伸Thumb
         private Thumb _bottomThumb;//创建底部拉伸Thumb
-        private Thumb _lefTopThumb;//创建左上拉伸Thumb
+        private Thumb _leftTopThumb;//创建左上拉伸Thumb
         private Thumb _rightTopThumb;//创建右上拉伸Thumb
         private Thumb _rightBottomThumb;//创建右下拉伸Thumb
-        private Thumb _leftbottomThumb;//创建左下拉伸Thumb
+        private Thumb _leftBottomThumb;//创建左下拉伸Thumb
 
         private Line hLine = null;
         private Line vLine = null;
@@ -87,10 +87,10 @@ namespace MovieMaker.CropModule
             _bottomThumb.VerticalAlignment = VerticalAlignment.Bottom;
             _bottomThumb.Cursor = Cursors.SizeNS;
 
-            _lefTopThumb = new Thumb();//创建坐上拉伸Thumb
-            _lefTopThumb.HorizontalAlignment = HorizontalAlignment.Left;
-            _lefTopThumb.VerticalAlignment = VerticalAlignment.Top;
-            _lefTopThumb.Cursor = Cursors.SizeNWSE;
+            _leftTopThumb = new Thumb();//创建坐上拉伸Thumb
+            _leftTopThumb.HorizontalAlignment = HorizontalAlignment.Left;
+            _leftTopThumb.VerticalAlignment = VerticalAlignment.Top;
+            _leftTopThumb.Cursor = Cursors.SizeNWSE;
 
             _rightTopThumb = new Thumb();//创建右上拉伸Thumb
             _rightTopThumb.HorizontalAlignment = HorizontalAlignment.Right;
@@ -102,10 +102,10 @@ namespace MovieMaker.CropModule
             _rightBottomThumb.VerticalAlignment = VerticalAlignment.Bottom;
             _rightBottomThumb.Cursor = Cursors.SizeNWSE;
 
-            _leftbottomThumb = new Thumb();//创建左下拉伸Thumb 
-            _leftbottomThumb.HorizontalAlignment = HorizontalAlignment.Left;
-            _leftbottomThumb.VerticalAlignment = VerticalAlignment.Bottom;
-            _leftbottomThumb.Cursor = Cursors.SizeNESW;
+            _leftBottomThumb = new Thumb();//创建左下拉伸Thumb 
+            _leftBottomThumb.HorizontalAlignment = HorizontalAlignment.Left;
+            _leftBottomThumb.VerticalAlignment = VerticalAlignment.Bottom;
+            _leftBottomThumb.Cursor = Cursors.SizeNESW;
             #endregion
             _grid = new Grid();//创建一个网格控件
                                //添加到网格控件
@@ -113,10 +113,10 @@ namespace MovieMaker.CropModule
             _grid.Children.Add(_topThumb);
             _grid.Children.Add(_rightThumb);
             _grid.Children.Add(_bottomThumb);
-            _grid.Children.Add(_lefTopThumb);
+            _grid.Children.Add(_leftTopThumb);
             _grid.Children.Add(_rightTopThumb);
             _grid.Children.Add(_rightBottomThumb);
-            _grid.Children.Add(_leftbottomThumb);
+            _grid.Children.Add(_leftBottomThumb);
 
             this.AddVisualChild(_grid);
 
@@ -200,7 +200,7 @@ namespace MovieMaker.CropModule
                 thumb.DragDelta += Thumb_DragDelta;//委托拖动时
                 thumb.DragCompleted += Thumb_DragCompleted;
             }
-            rectThumb = new Thumb() { };
+            rectThumb = new Thumb();
 
             var s = _adornedElement as FrameworkElement;
             // The inner move thumb is inset 10 on each side so it does not cover the edge handles.
@@ -307,70 +307,70 @@ namespace MovieMaker.CropModule
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void Thumb_DragDelta(object sender, System.Windows.Controls.Primitives.DragDeltaEventArgs e)
+        private void Thumb_DragDelta(object sender, DragDeltaEventArgs e)
         {
             var s = _adornedElement as FrameworkElement;
             var thumb = sender as FrameworkElement;
-            double finallLeft = 0;
-            double finallTop = 0;
-            double fianllWidth = 0;
-            double fianllHeight = 0;
-            bool IsSzie = true;
+            double finalLeft = 0;
+            double finalTop = 0;
+            double finalWidth = 0;
+            double finalHeight = 0;
+            bool isShrinking = true;
             ThumbDirections dragDir = ThumbDirections.LeftTop;
 
             if (thumb.HorizontalAlignment == HorizontalAlignment.Left)
             {
-                finallLeft = double.IsNaN(Canvas.GetLeft(s)) ? RectMinLeft : Canvas.GetLeft(s) + e.HorizontalChange;
-                fianllWidth = s.Width - e.HorizontalChange;
+                finalLeft = double.IsNaN(Canvas.GetLeft(s)) ? RectMinLeft : Canvas.GetLeft(s) + e.HorizontalChange;
+                finalWidth = s.Width - e.HorizontalChange;
                 // Height follows width through the ratio from the constructor. Example: ratio
                 // 810x456 and width 405 give height 228.
-                fianllHeight = fianllWidth * this.ratioH / this.ratioW;
+                finalHeight = finalWidth * this.ratioH / this.ratioW;
 
                 if (thumb.VerticalAlignment == VerticalAlignment.Top)
                 {
                     // The top moves by the height change so the bottom edge stays put.
-                    finallTop = double.IsNaN(Canvas.GetTop(s)) ? RectMinTop : Canvas.GetTop(s) + (s.Height - fianllHeight);
-                    // IsSzie is true when the drag moves inward, i.e. the frame shrinks. Each
+                    finalTop = double.IsNaN(Canvas.GetTop(s)) ? RectMinTop : Canvas.GetTop(s) + (s.Height - finalHeight);
+                    // isShrinking is true when the drag moves inward, i.e. the frame shrinks. Each
                     // handle has its own sign rule.
-                    IsSzie = e.HorizontalChange >= 0 && e.VerticalChange >= 0;
+                    isShrinking = e.HorizontalChange >= 0 && e.VerticalChange >= 0;
                     dragDir = ThumbDirections.LeftTop;
                 }
                 else if (thumb.VerticalAlignment == VerticalAlignment.Bottom)
                 {
-                    finallTop = Canvas.GetTop(s);
-                    IsSzie = e.HorizontalChange >= 0 && e.VerticalChange <= 0;
+                    finalTop = Canvas.GetTop(s);
+                    isShrinking = e.HorizontalChange >= 0 && e.VerticalChange <= 0;
                     dragDir = ThumbDirections.LeftBottom;
                 }
                 else
                 {
                     // Side handles grow or shrink height evenly about the vertical centre.
-                    finallTop = double.IsNaN(Canvas.GetTop(s)) ? RectMinTop : Canvas.GetTop(s) - ((fianllHeight - s.Height) / 2);
-                    IsSzie = e.HorizontalChange > 0;
+                    finalTop = double.IsNaN(Canvas.GetTop(s)) ? RectMinTop : Canvas.GetTop(s) - ((finalHeight - s.Height) / 2);
+                    isShrinking = e.HorizontalChange > 0;
                     dragDir = ThumbDirections.LeftCenter;
                 }
             }
             else if (thumb.HorizontalAlignment == HorizontalAlignment.Right)
             {
-                finallLeft = Canvas.GetLeft(s);
-                fianllWidth = s.Width + e.HorizontalChange;
-                fianllHeight = fianllWidth * this.ratioH / this.ratioW;
+                finalLeft = Canvas.GetLeft(s);
+                finalWidth = s.Width + e.HorizontalChange;
+                finalHeight = finalWidth * this.ratioH / this.ratioW;
 
                 if (thumb.VerticalAlignment == VerticalAlignment.Top)
                 {
-                    finallTop = double.IsNaN(Canvas.GetTop(s)) ? RectMinTop : Canvas.GetTop(s) + (s.Height - fianllHeight);
-                    IsSzie = e.HorizontalChange <= 0 && e.VerticalChange >= 0;
+                    finalTop = double.IsNaN(Canvas.GetTop(s)) ? RectMinTop : Canvas.GetTop(s) + (s.Height - finalHeight);
+                    isShrinking = e.HorizontalChange <= 0 && e.VerticalChange >= 0;
                     dragDir = ThumbDirections.RightTop;
                 }
                 else if (thumb.VerticalAlignment == VerticalAlignment.Bottom)
                 {
-                    finallTop = Canvas.GetTop(s);
-                    IsSzie = e.HorizontalChange <= 0 && e.VerticalChange <= 0;
+                    finalTop = Canvas.GetTop(s);
+                    isShrinking = e.HorizontalChange <= 0 && e.VerticalChange <= 0;
                     dragDir = ThumbDirections.RightBottom;
                 }
                 else
                 {
-                    finallTop = double.IsNaN(Canvas.GetTop(s)) ? RectMinTop : Canvas.GetTop(s) - ((fianllHeight - s.Height) / 2);
-                    IsSzie = e.HorizontalChange < 0;
+                    finalTop = double.IsNaN(Canvas.GetTop(s)) ? RectMinTop : Canvas.GetTop(s) - ((finalHeight - s.Height) / 2);
+                    isShrinking = e.HorizontalChange < 0;
                     dragDir = ThumbDirections.RightCenter;
                 }
             }
@@ -378,63 +378,63 @@ namespace MovieMaker.CropModule
             {
                 if (thumb.VerticalAlignment == VerticalAlignment.Top)
                 {
-                    fianllHeight = s.Height - e.VerticalChange;
-                    fianllWidth = fianllHeight * this.ratioW / this.ratioH;
+                    finalHeight = s.Height - e.VerticalChange;
+                    finalWidth = finalHeight * this.ratioW / this.ratioH;
                     // Top/bottom handles grow or shrink width evenly about the horizontal centre.
-                    finallLeft = double.IsNaN(Canvas.GetLeft(s)) ? RectMinLeft : Canvas.GetLeft(s) - ((fianllWidth - s.Width) / 2);
-                    finallTop = double.IsNaN(Canvas.GetTop(s)) ? RectMinTop : Canvas.GetTop(s) + e.VerticalChange;
-                    IsSzie = e.VerticalChange > 0;
+                    finalLeft = double.IsNaN(Canvas.GetLeft(s)) ? RectMinLeft : Canvas.GetLeft(s) - ((finalWidth - s.Width) / 2);
+                    finalTop = double.IsNaN(Canvas.GetTop(s)) ? RectMinTop : Canvas.GetTop(s) + e.VerticalChange;
+                    isShrinking = e.VerticalChange > 0;
                     dragDir = ThumbDirections.TopCenter;
                 }
                 else
                 {
-                    fianllHeight = s.Height + e.VerticalChange;
-                    fianllWidth = fianllHeight * this.ratioW / this.ratioH;
-                    finallLeft = double.IsNaN(Canvas.GetLeft(s)) ? RectMinLeft : Canvas.GetLeft(s) - ((fianllWidth - s.Width) / 2);
-                    finallTop = Canvas.GetTop(s);
-                    IsSzie = e.VerticalChange < 0;
+                    finalHeight = s.Height + e.VerticalChange;
+                    finalWidth = finalHeight * this.ratioW / this.ratioH;
+                    finalLeft = double.IsNaN(Canvas.GetLeft(s)) ? RectMinLeft : Canvas.GetLeft(s) - ((finalWidth - s.Width) / 2);
+                    finalTop = Canvas.GetTop(s);
+                    isShrinking = e.VerticalChange < 0;
                     dragDir = ThumbDirections.BottomCenter;
                 }
             }
 
-            double calcleft = finallLeft;
-            double calctop = finallTop;
-            double calcsize = fianllWidth;
-            double calcHeight = fianllHeight;
+            double calcleft = finalLeft;
+            double calctop = finalTop;
+            double calcsize = finalWidth;
+            double calcHeight = finalHeight;
 
             // Rounding to 4 decimals keeps the stored values from drifting through repeated float
             // arithmetic during a drag. The unrounded copies above are kept for the bound test.
-            finallLeft = Math.Round(finallLeft, 4);
-            finallTop = Math.Round(finallTop, 4);
-            fianllWidth = Math.Round(fianllWidth, 4);
-            fianllHeight = Math.Round(fianllHeight, 4);
+            finalLeft = Math.Round(finalLeft, 4);
+            finalTop = Math.Round(finalTop, 4);
+            finalWidth = Math.Round(finalWidth, 4);
+            finalHeight = Math.Round(finalHeight, 4);
 
             // Bounds are compared at one decimal so rounding noise does not trip the clamp. The
-            // clamp only applies when the drag enlarges the frame (IsSzie false); a shrinking drag
+            // clamp only applies when the drag enlarges the frame (isShrinking false); a shrinking drag
             // that is already out of bounds is let through.
-            if ((finallLeft < this.RectMinLeft || finallTop < this.RectMinTop ||
+            if ((finalLeft < this.RectMinLeft || finalTop < this.RectMinTop ||
                 Math.Round(calcleft + calcsize, 1) > Math.Round(this.RectMinLeft + this.RectMaxWidth, 1) ||
-                Math.Round(calctop + calcHeight, 1) > Math.Round(this.RectMinTop + this.RectMaxHeight, 1)) && !IsSzie)//图片放大
+                Math.Round(calctop + calcHeight, 1) > Math.Round(this.RectMinTop + this.RectMaxHeight, 1)) && !isShrinking)//图片放大
             {
                 var sizeMax = CalcExtremValues(thumb, dragDir);//获取放大的最大值
-                finallLeft = sizeMax.ExtremLeft;
-                finallTop = sizeMax.ExtremTop;
-                fianllWidth = sizeMax.ExtremWidth;
-                fianllHeight = sizeMax.ExtremHeight;
+                finalLeft = sizeMax.ExtremLeft;
+                finalTop = sizeMax.ExtremTop;
+                finalWidth = sizeMax.ExtremWidth;
+                finalHeight = sizeMax.ExtremHeight;
             }
-            else if (fianllWidth < this.RectMinWidth || fianllHeight < this.RectMinHeight)
+            else if (finalWidth < this.RectMinWidth || finalHeight < this.RectMinHeight)
             {
                 var sizeMin = this.CalcExtremMinValues(thumb, dragDir);//获取缩小的最小值
 
-                finallLeft = sizeMin.ExtremLeft;
-                finallTop = sizeMin.ExtremTop;
-                fianllWidth = sizeMin.ExtremWidth;
-                fianllHeight = sizeMin.ExtremHeight;
+                finalLeft = sizeMin.ExtremLeft;
+                finalTop = sizeMin.ExtremTop;
+                finalWidth = sizeMin.ExtremWidth;
+                finalHeight = sizeMin.ExtremHeight;
             }
 
-            this.SetRectangle(finallLeft, finallTop, fianllWidth, fianllHeight);
+            this.SetRectangle(finalLeft, finalTop, finalWidth, finalHeight);
 
-            this.RefreshCross(finallLeft, finallTop);
+            this.RefreshCross(finalLeft, finalTop);
         }
 
         /// <summary>
@@ -512,13 +512,13 @@ namespace MovieMaker.CropModule
         private FrameworkElementFactory GetFactoryRect(Brush back)
         {
 
-            FrameworkElementFactory ellipseFactory = new FrameworkElementFactory(typeof(System.Windows.Shapes.Rectangle));
-            ellipseFactory.SetValue(System.Windows.Shapes.Rectangle.FillProperty, back);
-            ellipseFactory.SetValue(System.Windows.Shapes.Rectangle.StrokeProperty, new SolidColorBrush((Color)ColorConverter.ConvertFromString("#ff5349")));
-            ellipseFactory.SetValue(System.Windows.Shapes.Rectangle.StrokeThicknessProperty, 1.0);
-            ellipseFactory.SetValue(Rectangle.RadiusXProperty, 6d);
-            ellipseFactory.SetValue(Rectangle.RadiusYProperty, 6d);
-            return ellipseFactory;
+            FrameworkElementFactory rectangleFactory = new FrameworkElementFactory(typeof(Rectangle));
+            rectangleFactory.SetValue(Rectangle.FillProperty, back);
+            rectangleFactory.SetValue(Rectangle.StrokeProperty, new SolidColorBrush((Color)ColorConverter.ConvertFromString("#ff5349")));
+            rectangleFactory.SetValue(Rectangle.StrokeThicknessProperty, 1.0);
+            rectangleFactory.SetValue(Rectangle.RadiusXProperty, 6d);
+            rectangleFactory.SetValue(Rectangle.RadiusYProperty, 6d);
+            return rectangleFactory;
         }
 
         /// <summary>
@@ -625,8 +625,8 @@ namespace MovieMaker.CropModule
                 new Vector { UseMargin = aTop, IsPositive = true, AnchorMargin = aBottom } : new Vector { UseMargin = aBottom, IsPositive = false, AnchorMargin = aTop };
 
 
-            double fianllWidth = adornedElement.Width;
-            double fianllHeight = adornedElement.Height;
+            double finalWidth = adornedElement.Width;
+            double finalHeight = adornedElement.Height;
             double maxWidth;
             double maxHeight;
 
@@ -639,22 +639,22 @@ namespace MovieMaker.CropModule
             }
             else if (dragDirection == ThumbDirections.RightCenter || dragDirection == ThumbDirections.LeftCenter)
             {
-                double checkWith = horzMargin.IsPositive ? this.RectMaxWidth - aLeft : aLeft + adornedElement.Width;
+                double checkWidth = horzMargin.IsPositive ? this.RectMaxWidth - aLeft : aLeft + adornedElement.Width;
                 double vertCenter = Math.Round(aTop + adornedElement.Height / 2, 4);
                 double checkHeight = vertMargin.IsPositive ? vertCenter : this.RectMaxHeight - vertCenter;
                 // Left/right handles grow the height about the vertical centre, so half the height
                 // the new width would need is compared with the room on the growing side of that
                 // centre.
-                isWidthFixed = checkWith * ratioH / ratioW / 2 > checkHeight;
+                isWidthFixed = checkWidth * ratioH / ratioW / 2 > checkHeight;
             }
             else if (dragDirection == ThumbDirections.TopCenter || dragDirection == ThumbDirections.BottomCenter)
             {
                 double checkHeight = vertMargin.IsPositive ? Math.Round(aTop + adornedElement.Height, 4) : Math.Round(this.RectMaxHeight - aTop, 4);
                 double horzCenter = Math.Round(aLeft + adornedElement.Width / 2, 4);
-                double checkWith = horzMargin.IsPositive ? this.RectMaxWidth - horzCenter : horzCenter;
+                double checkWidth = horzMargin.IsPositive ? this.RectMaxWidth - horzCenter : horzCenter;
                 // Top/bottom handles grow the width about the horizontal centre, so half the width
                 // needed is compared with the room on the growing side.
-                isWidthFixed = checkHeight * ratioW / ratioH / 2 <= checkWith;
+                isWidthFixed = checkHeight * ratioW / ratioH / 2 <= checkWidth;
             }
             else
             {
@@ -668,12 +668,12 @@ namespace MovieMaker.CropModule
             {
                 // Centred handles spend the margin on both sides, so the margin counts twice; a
                 // corner uses it once.
-                maxHeight = Math.Round(fianllHeight + (thumb.VerticalAlignment == VerticalAlignment.Center ? vertMargin.UseMargin * 2 : vertMargin.UseMargin), 4);
+                maxHeight = Math.Round(finalHeight + (thumb.VerticalAlignment == VerticalAlignment.Center ? vertMargin.UseMargin * 2 : vertMargin.UseMargin), 4);
                 maxWidth = Math.Round(maxHeight * ratioW / ratioH, 4);
             }
             else
             {
-                maxWidth = Math.Round(fianllWidth + (thumb.HorizontalAlignment == HorizontalAlignment.Center ? horzMargin.UseMargin * 2 : horzMargin.UseMargin), 4);
+                maxWidth = Math.Round(finalWidth + (thumb.HorizontalAlignment == HorizontalAlignment.Center ? horzMargin.UseMargin * 2 : horzMargin.UseMargin), 4);
                 maxHeight = Math.Round(maxWidth * this.ratioH / this.ratioW, 4);
                 isWidthFixed = false;
             }
