@@ -111,7 +111,6 @@ namespace MovieMaker.CropModule
         private CropManager _CropManager;
 
         private bool _IsDragMode = false;
-        private PlayStatus _status;
         #endregion
 
         #region 属性区
@@ -1274,9 +1273,9 @@ namespace MovieMaker.CropModule
         //修复提示：播放结束帧为一尾帧，拖动结束帧变为暂停，播放结束帧只有停止功能。
         private void PlayEndToStop(PlayProgressInfo progressInfo)
         {
-            // _status comes from the status event. Reaching the end while dragging does not stop
+            // _playStatus comes from the status event. Reaching the end while dragging does not stop
             // playback.
-            if (_status != PlayStatus.Playing || _IsDragMode)
+            if (_playStatus != PlayStatus.Playing || _IsDragMode)
             {
                 return;
             }
@@ -1292,7 +1291,6 @@ namespace MovieMaker.CropModule
 
         private void PlayManager_OnPlayStatusChanged(PlayStatus e)
         {
-            _status = e;
             _playStatus = e;
             switch (e)
             {
