@@ -58,7 +58,7 @@ namespace MovieMaker.CropModule
 
         private IPCContainer m_ipcContainer;
         private EPort m_ePort;
-        private LogFactory.ITF.ILog m_logger;
+        private ILog m_logger;
         private IUserOperateData m_userOperateData;
         private IGAService _gAService;
 
@@ -378,27 +378,27 @@ namespace MovieMaker.CropModule
             // _ClipResource.
             InitRatios();
             // Only the first crop filter on the clip is read.
-            var _InitCropFilter = _SourceClipContent.EffectIds.FirstOrDefault(it => it.FilterType == FilterType.crop.ToString());
+            var initCropFilter = _SourceClipContent.EffectIds.FirstOrDefault(it => it.FilterType == FilterType.crop.ToString());
 
-            if (_InitCropFilter != null)
+            if (initCropFilter != null)
             {
                 // All four keys must be present, otherwise the dictionary lookup throws.
                 _InitCropInfo = new CropPercentage
                 {
-                    Left = Double.Parse(_InitCropFilter.Property["left"].ToString()),
-                    Top = Double.Parse(_InitCropFilter.Property["top"].ToString()),
-                    Right = Double.Parse(_InitCropFilter.Property["right"].ToString()),
-                    Bottom = Double.Parse(_InitCropFilter.Property["bottom"].ToString())
+                    Left = Double.Parse(initCropFilter.Property["left"].ToString()),
+                    Top = Double.Parse(initCropFilter.Property["top"].ToString()),
+                    Right = Double.Parse(initCropFilter.Property["right"].ToString()),
+                    Bottom = Double.Parse(initCropFilter.Property["bottom"].ToString())
                 };
 
-                _InitCropInfo.Ratio = _InitCropFilter.Tag.ToString();
+                _InitCropInfo.Ratio = initCropFilter.Tag.ToString();
                 // While adorners are not initialised, this assignment only updates EnableReset. If
                 // no ratio name matches the tag, SelectRatio stays null.
-                SelectRatio = Ratios.FirstOrDefault(it => it.RatioName == _InitCropFilter.Tag.ToString());
+                SelectRatio = Ratios.FirstOrDefault(it => it.RatioName == initCropFilter.Tag.ToString());
 
-                _SourceCropInfo = new Models.Model.Crop.CropEditModel
+                _SourceCropInfo = new CropEditModel
                 {
-                    RatioMode = _InitCropFilter.Tag.ToString(),
+                    RatioMode = initCropFilter.Tag.ToString(),
                     Left = _InitCropInfo.Left.ToString(),
                     Top = _InitCropInfo.Top.ToString(),
                     Right = _InitCropInfo.Right.ToString(),
@@ -411,7 +411,7 @@ namespace MovieMaker.CropModule
                 // Index 0 is always OriginalRatio, because InitRatios inserts it there.
                 SelectRatio = Ratios.First();
 
-                _SourceCropInfo = new Models.Model.Crop.CropEditModel
+                _SourceCropInfo = new CropEditModel
                 {
                     TimeLineItem = _TimelineItem
                 };
@@ -444,7 +444,7 @@ namespace MovieMaker.CropModule
                 // names.
                 StopCommand = new CommandBase(PauseCommandExecute);
                 ReStartCommand = new CommandBase(StopCommandExecute);
-                SliderDragCompletedCommand = new CommandBase(SliderDragCompltedExecute);
+                SliderDragCompletedCommand = new CommandBase(SliderDragCompletedExecute);
                 SliderDragStartedCommand = new CommandBase(SliderDragStartedExecute);
                 ResetCommand = new CommandBase(ResetCommandExecute);
                 SaveCommand = new CommandBase(SaveCommandExecute);
@@ -458,9 +458,9 @@ namespace MovieMaker.CropModule
         private void InitRatios()
         {
             var fileOpration = System.Windows.Application.Current.GetService<IFileOpration>();
-            var m_ffmpeg = System.Windows.Application.Current.GetService<IFFmpeg>();
+            var ffmpeg = System.Windows.Application.Current.GetService<IFFmpeg>();
             PropertiesInfo proInfo = null;
-            string extension = System.IO.Path.GetExtension(_ClipResource);
+            string extension = Path.GetExtension(_ClipResource);
             // A file with an image extension is a still, so its frame count is the clip length
             // rather than the source length.
             if (FileOprationImpl._ImageTypeList.Contains(extension, StringComparer.OrdinalIgnoreCase))
@@ -517,7 +517,7 @@ namespace MovieMaker.CropModule
             };
             if (_IsVideo)
             {
-                var videoInfo = m_ffmpeg.GetVideoInfo(_ClipResource);
+                var videoInfo = ffmpeg.GetVideoInfo(_ClipResource);
                 // The display size replaces the stored size only when both values are positive.
                 if (videoInfo != null && videoInfo.DispHeight > 0 && videoInfo.DispWidth > 0)
                 {
@@ -566,14 +566,14 @@ namespace MovieMaker.CropModule
         private void CreateTrackAndAddClip()
         {
             List<IAction> acts = new List<IAction>();
-            var Undoaction = new JsonActionBase(MovieCommand.BulkCommand);
-            acts.Add(Undoaction);
+            var bulkAction = new JsonActionBase(MovieCommand.BulkCommand);
+            acts.Add(bulkAction);
 
             var track = new AddTrackContent(TrackType.Video, "Track0", true);
             var trackAct = new JsonActionBase(MovieCommand.AddTrack, track);
             acts.Add(trackAct);
 
-            var rerouce = _SourceClipContent.Resource;
+            var resource = _SourceClipContent.Resource;
             var mltService = _SourceClipContent.MltService;
 
             var clip = new AddClipContent();
@@ -582,7 +582,7 @@ namespace MovieMaker.CropModule
 
             clip.Index = 0;
             clip.MltService = mltService;
-            clip.Resource = rerouce;
+            clip.Resource = resource;
             clip.Title = _SourceClipContent.Title;
             clip.Type = _SourceClipContent.Type;
             clip.TrackID = "Track0";
@@ -630,14 +630,14 @@ namespace MovieMaker.CropModule
                             // Fade bounds are shifted by the clip's In and clamped at 0. Example:
                             // In 100, fade 120..180 becomes 20..80, and a fade from 90 starts at
                             // 0.
-                            int _filterStart = int.Parse(tmpFilter.In) - sourceStart;
-                            tmpFilter.In = _filterStart >= 0 ? _filterStart.ToString() : "0";
-                            int _filterEnd = int.Parse(tmpFilter.Out) - sourceStart;
-                            tmpFilter.Out = _filterEnd >= 0 ? _filterEnd.ToString() : "0";
+                            int filterStart = int.Parse(tmpFilter.In) - sourceStart;
+                            tmpFilter.In = filterStart >= 0 ? filterStart.ToString() : "0";
+                            int filterEnd = int.Parse(tmpFilter.Out) - sourceStart;
+                            tmpFilter.Out = filterEnd >= 0 ? filterEnd.ToString() : "0";
                         }
 
-                        var AddFilterAct = new JsonActionBase(MovieCommand.AddFilter, tmpFilter);
-                        acts.Add(AddFilterAct);
+                        var addFilterAct = new JsonActionBase(MovieCommand.AddFilter, tmpFilter);
+                        acts.Add(addFilterAct);
                     }
                 }
                 volumeFilter = _SourceClipContent.EffectIds.FirstOrDefault(it => it.Title == "volume");
@@ -648,8 +648,8 @@ namespace MovieMaker.CropModule
                     originalVolumeIndex = volumeFilter.Index;
                     volumeFilter.Index = 0;
                     volumeFilter.TrackID = clip.TrackID;
-                    var AddVolumeFilterAct = new JsonActionBase(MovieCommand.AddFilter, volumeFilter);
-                    acts.Add(AddVolumeFilterAct);
+                    var addVolumeFilterAct = new JsonActionBase(MovieCommand.AddFilter, volumeFilter);
+                    acts.Add(addVolumeFilterAct);
                 }
             }
             var cmd = m_ipcContainer.BuildMultActionCommand(acts, false);
@@ -727,7 +727,7 @@ namespace MovieMaker.CropModule
         /// 控制进度条 拖动完成播放器进行帧定位
         /// </summary>
         /// <param name="obj"></param>
-        private void SliderDragCompltedExecute(object obj)
+        private void SliderDragCompletedExecute(object obj)
         {
             _IsDragMode = false;
             _NotifyController = true;
@@ -855,13 +855,13 @@ namespace MovieMaker.CropModule
 
         private void _CropManager_CropChangeOverEvent()
         {
-            CropPercentage _LastCrop = _CropManager.LastCropPercentage;
+            CropPercentage lastCrop = _CropManager.LastCropPercentage;
             //如果LastCropPercentage 为0 时，不能Reset，给button->CommandParameter
             EnableReset = SelectRatio != OriginalRatio
-                || ((int)_LastCrop.Left != 0
-                || (int)_LastCrop.Top != 0
-                || (int)_LastCrop.Right != 0
-                || (int)_LastCrop.Bottom != 0);
+                || ((int)lastCrop.Left != 0
+                || (int)lastCrop.Top != 0
+                || (int)lastCrop.Right != 0
+                || (int)lastCrop.Bottom != 0);
         }
 
         /// <summary>
@@ -911,19 +911,19 @@ namespace MovieMaker.CropModule
 
                     _LastTempFilter = null;
                     _LastTempCrop = null;
-                    JsonActionBase actboth = GetAddFilterAction(newCrop);
-                    if (actboth != null)
+                    JsonActionBase addCropAct = GetAddFilterAction(newCrop);
+                    if (addCropAct != null)
                     {
-                        acts.Add(actboth);
+                        acts.Add(addCropAct);
                     }
                 }
             }
             else
             {
-                JsonActionBase actboth = GetAddFilterAction(newCrop);
-                if (actboth != null)
+                JsonActionBase addCropAct = GetAddFilterAction(newCrop);
+                if (addCropAct != null)
                 {
-                    acts.Add(actboth);
+                    acts.Add(addCropAct);
                 }
             }
             if (acts.Any())
@@ -966,9 +966,9 @@ namespace MovieMaker.CropModule
                 // this to remove it next time.
                 _LastTempFilter = addCropFilter;
                 _LastTempCrop = newCrop;
-                var AddCropFilterAct = new JsonActionBase(MovieCommand.AddFilter, addCropFilter);
+                var addCropFilterAct = new JsonActionBase(MovieCommand.AddFilter, addCropFilter);
 
-                return AddCropFilterAct;
+                return addCropFilterAct;
             }
             return null;
         }
@@ -1036,9 +1036,9 @@ namespace MovieMaker.CropModule
                 image.CacheOption = BitmapCacheOption.OnLoad;
                 try
                 {
-                    using (Stream _stream = new MemoryStream(File.ReadAllBytes(imagePath)))
+                    using (Stream stream = new MemoryStream(File.ReadAllBytes(imagePath)))
                     {
-                        image.StreamSource = _stream;
+                        image.StreamSource = stream;
                         image.EndInit();
 
                         image.Freeze();
@@ -1102,15 +1102,15 @@ namespace MovieMaker.CropModule
         {
             // SetStyle and UpdateStyles are protected members of Control and can only be reached
             // by reflection. If the lookup finds nothing, the style is left unchanged.
-            MethodInfo _SetStyleMethodInfo = GetPrivateMethod(control, "SetStyle");
-            _SetStyleMethodInfo?.Invoke(control, new object[] { System.Windows.Forms.ControlStyles.UserPaint, isUsePaint });
-            _SetStyleMethodInfo?.Invoke(control, new object[] { System.Windows.Forms.ControlStyles.ResizeRedraw, true });
-            _SetStyleMethodInfo?.Invoke(control, new object[] { System.Windows.Forms.ControlStyles.AllPaintingInWmPaint, true });
+            MethodInfo setStyleMethodInfo = GetPrivateMethod(control, "SetStyle");
+            setStyleMethodInfo?.Invoke(control, new object[] { System.Windows.Forms.ControlStyles.UserPaint, isUsePaint });
+            setStyleMethodInfo?.Invoke(control, new object[] { System.Windows.Forms.ControlStyles.ResizeRedraw, true });
+            setStyleMethodInfo?.Invoke(control, new object[] { System.Windows.Forms.ControlStyles.AllPaintingInWmPaint, true });
             // Opaque skips background painting, so the player's output is not overdrawn.
-            _SetStyleMethodInfo?.Invoke(control, new object[] { System.Windows.Forms.ControlStyles.Opaque, true });
-            _SetStyleMethodInfo?.Invoke(control, new object[] { System.Windows.Forms.ControlStyles.OptimizedDoubleBuffer, true });
-            MethodInfo _SetUpdateStylesMethodInfo = GetPrivateMethod(control, "UpdateStyles");
-            _SetUpdateStylesMethodInfo?.Invoke(control, null);
+            setStyleMethodInfo?.Invoke(control, new object[] { System.Windows.Forms.ControlStyles.Opaque, true });
+            setStyleMethodInfo?.Invoke(control, new object[] { System.Windows.Forms.ControlStyles.OptimizedDoubleBuffer, true });
+            MethodInfo updateStylesMethodInfo = GetPrivateMethod(control, "UpdateStyles");
+            updateStylesMethodInfo?.Invoke(control, null);
         }
         /// <summary>
         /// 反射获取指定方法
@@ -1139,10 +1139,10 @@ namespace MovieMaker.CropModule
                 // Example: In 100, position 20, speed 2 gives 240; reversed, with 1000 source
                 // frames, it gives 1000 - 1 - 240 = 759. On any exception the value reached so far
                 // is returned.
-                position = (position + int.Parse(content.In));
+                position = position + int.Parse(content.In);
                 var speed = SpeedUtil.GetSpeedValue(content.Resource);
                 var isReverse = SpeedUtil.GetIsReverse(content.Resource);
-                var tmpPosition = (position) * speed; //tmpPosition是异速导致变化后的第N帧
+                var tmpPosition = position * speed; //tmpPosition是异速导致变化后的第N帧
                 if (isReverse)//如果反转，那么从当前时间计算出来的tmpPosition要从最后往前算
                     position = (int)(_OriginalTotalFrame - 1 - tmpPosition);
                 else
@@ -1160,20 +1160,20 @@ namespace MovieMaker.CropModule
         /// <summary>
         /// 初始化播放器
         /// </summary>
-        public void InitPlayManager(int Playhandle, int _CropAreaWidth, int _CropAreaHeight)
+        public void InitPlayManager(int playHandle, int cropAreaWidth, int cropAreaHeight)
         {
             // Order matters. The crop manager must be initialised before CropMaxInfo is copied.
             // The player must exist before the track is built and before EnterEdit reads its frame
             // index. _IsAdornerInited is set only after this, so SelectRatio changes made earlier
             // never touch the adorners.
-            _CropManager.InitOriginalMaterialShow(_CropAreaWidth, _CropAreaHeight, OriginalRatio);
+            _CropManager.InitOriginalMaterialShow(cropAreaWidth, cropAreaHeight, OriginalRatio);
             ImageMax = _CropManager.ImageMax;
             _SourceCropInfo.CropMaxInfo = _CropManager.CropMaxInfo;
 
             _playerID = ApiClient.CreatePreview(m_ePort);
             ApiClient.OpenMovie(_playerID,
-                Playhandle,
-                new System.Drawing.Size(_CropAreaWidth, _CropAreaHeight),
+                playHandle,
+                new System.Drawing.Size(cropAreaWidth, cropAreaHeight),
                 new System.Drawing.Size(0, 0),
                 "atsc_450p_25");
             ApiClient.AddPreviewPlayerEvent(_playerID, PlayManager_OnPlayStatusChanged, PlayManager_OnPlayProgressChanged);
